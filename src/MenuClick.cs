@@ -29,7 +29,7 @@ public class MenuClick : MonoBehaviour
 		if(Input.GetMouseButtonDown(0))
 		{			
 			RaycastHit hit;
-			Vector3 tempMousePosition = Utility.GetMousePosition();
+			Vector3 tempMousePosition = InputController.GetMousePosition();
 			
 			// Layer 14 is the level-menu layer set by ListLevel, so only grid cells are hit.
 			int menuLayerMask = 1 << 14;
@@ -54,7 +54,7 @@ public class MenuClick : MonoBehaviour
 				menuSelected.renderer.material = MenuOriginalMaterial;
 				
 				RaycastHit hit;
-				Vector3 tempMousePosition = Utility.GetMousePosition();
+				Vector3 tempMousePosition = InputController.GetMousePosition();
 				
 				// A release more than 15 pixels from the press counts as a drag, not a pick.
 				if((prePos - tempMousePosition).magnitude > 15)
