@@ -61,9 +61,9 @@ public static class Scenes
 		return Host.Prefab (effect).transform;
 	}
 
-	static Transform Hidden (string name, string tag, Vector3 position)
+	static Transform Item (Vector3 position)
 	{
-		GameObject item = Make (name, position, tag);
+		GameObject item = Make ("Item", position, "item");
 		item.SetActive (false);
 		return item.transform;
 	}
@@ -100,10 +100,10 @@ public static class Scenes
 					Solid (Make ("Stone", new Vector3 (x, 1, z), "stone", 9), 1f);
 
 		Transform effect = Effect ();
-		Brick (new Vector3 (-6, 1, 4), effect, Hidden ("Item", "item", new Vector3 (-6, 1, 4)));
+		Brick (new Vector3 (-6, 1, 4), effect, Item (new Vector3 (-6, 1, 4)));
 		Brick (new Vector3 (-3, 1, 2), effect, null);
 		Brick (new Vector3 (0, 1, 4), effect, null);
-		Brick (new Vector3 (3, 1, 0), effect, Hidden ("Item", "item", new Vector3 (3, 1, 0)));
+		Brick (new Vector3 (3, 1, 0), effect, Item (new Vector3 (3, 1, 0)));
 		Brick (new Vector3 (5, 1, -2), effect, null);
 		Brick (new Vector3 (-1, 1, -4), effect, null);
 

@@ -199,9 +199,10 @@ namespace UnityEngine
 	/// </summary>
 	public static class Physics
 	{
+		// Callers collect their hits before sending any message, so the scene stays as it is.
 		static IEnumerable<BoxCollider> Colliders ()
 		{
-			foreach (GameObject go in Host.scene.ToArray ())
+			foreach (GameObject go in Host.scene)
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is BoxCollider && ((BoxCollider)c).enabled)
