@@ -8,13 +8,18 @@ public class BrickController : MyObjectController
 	public int colIndex = 0;
 	public Transform item;
 	public Transform keyItem;
+	bool isActive = true;
 
 	/// <summary>
-	/// Call once per brick: each call decrements NumberBrickLive, and the call that reaches zero
-	/// reveals GameManager.KeyItem.
+	/// Only the first call counts, since the collider stays until the brick goes 1 s later: it
+	/// decrements NumberBrickLive, and the call that reaches zero reveals GameManager.KeyItem.
 	/// </summary>
 	public override void  Dead ()
 	{
+		if (!isActive) {
+			return;
+		}
+		isActive = false;
 		//add effect one dead
 		Transform destroyEffect = Instantiate (effectDead, transform.position, Quaternion.identity) as Transform;
 		Destroy (destroyEffect.gameObject, 3f);

@@ -113,10 +113,17 @@ public class EnemyController : AnimalContrller
 		}
 	}
 
+	bool isActive = true;
+
 	public override void  Dead ()
 	{
+		// Only the first call counts, since the collider stays until the enemy goes 0.5 s later:
+		// it adds 10 points and decrements NumberEnemyLive.
+		if (!isActive) {
+			return;
+		}
+		isActive = false;
 		GameManager.NumberEnemyLive--;
-		// Each call adds 10 points and decrements NumberEnemyLive.
 		InputController.Score += 10;
 		Destroy (this.gameObject, 0.5f);
 	}

@@ -140,6 +140,18 @@ public class InputController : MonoBehaviour
 		isBtnRightClick = false;
 		isBtnBombClick = false;
 		isBtnPauseClick = false;
+		
+		// Fingers lifted while the HUD was off were never seen, so every role is freed and the
+		// player stops.
+		fingerForNav = -1;
+		fingerForCam = -1;
+		fingerForBomb = -1;
+		currentDirection = 0;
+		if(PlayserScript != null)
+		{
+			PlayserScript.isMoving = false;
+			PlayserScript.SetSpeed(0);
+		}
 	}
 	
 	void Update()
@@ -152,7 +164,9 @@ public class InputController : MonoBehaviour
 			if (Input.touchCount > 0)
 			{
 				/* Recognize zoom gesture */
-				if (Input.touchCount == 2 && fingerForNav < 0 && fingerForBomb < 0)
+				// Not in a frame where a finger lifts: the per-touch loop must free its role.
+				if (Input.touchCount == 2 && fingerForNav < 0 && fingerForBomb < 0
+					&& Input.GetTouch(0).phase < TouchPhase.Ended && Input.GetTouch(1).phase < TouchPhase.Ended)
 				{
 					Touch touchZero = Input.GetTouch(0);
 					Touch touchOne = Input.GetTouch(1);
@@ -234,6 +248,10 @@ public class InputController : MonoBehaviour
 							}
 							else
 							{
+								//stop move player
+								PlayserScript.isMoving = false;
+								PlayserScript.SetSpeed(0);
+								
 								currentDirection = 0;
 								isBtnUpClick = false;
 								isBtnDownClick = false;

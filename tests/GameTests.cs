@@ -124,6 +124,11 @@ public class GameTests
 		Run ("touch 3 ended 160 240", "wait 1");
 		Assert.False (walker.isMoving);
 		Assert.InRange (player.position.z, 2.9f, 3.1f);
+
+		// A second finger inside the pad but off the arrows stops the walk and frees the nav finger.
+		Run ("touch 3 began 160 30", "touch 4 began 160 140", "touch 4 ended 160 140", "touch 3 ended 160 30", "wait 1");
+		Assert.False (walker.isMoving);
+		Assert.InRange (player.position.z, 2.9f, 3.1f);
 	}
 
 	[Fact]
@@ -164,22 +169,22 @@ public class GameTests
 	}
 
 	/// <summary>
-	/// Fire 3: bomb A at -7 2 kills the enemy below it and sets off bomb B at -6 2, whose flame
-	/// reaches the brick at -3 2. Stones: the pillar at -6 3 shields the brick at -6 4, and the
-	/// border stone at -7 5 stops A's flame a cell early, sparing the enemy at -7 4.
+	/// Fire 4: bomb A at -7 2 sets off bomb B at -6 2, and both flames reach the enemy at -4 2 and
+	/// the brick at -3 2, which count once each. Stones: the pillar at -6 3 shields the brick at
+	/// -6 4, and the border stone at -7 5 stops A's flame a cell early, sparing the enemy at -7 4.
 	/// </summary>
 	[Fact]
 	public void TheBlastDestroysBricksKillsEnemiesChainsBombsAndStopsAtStones ()
 	{
 		Transform player = OpenLevel ();
-		InputController.NumberFire = 3;
+		InputController.NumberFire = 4;
 		InputController.MaxBombNumber = InputController.NumberBomb = 2;
 		DropBomb (player, -7, 2);
 		DropBomb (player, -6, 2);
 		player.position = new Vector3 (3, 1, 4);
 		Run ("wait 2.9");
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("enemy");
-		enemies [0].transform.position = new Vector3 (-7, 1, 1);
+		enemies [0].transform.position = new Vector3 (-4, 1, 2);
 		enemies [1].transform.position = new Vector3 (-7, 1, 4);
 		Run ("wait 1.5");
 
@@ -188,6 +193,8 @@ public class GameTests
 		Assert.Equal ('.', Cell (-3, 2));
 		Assert.Equal ('B', Cell (-6, 4));
 		Assert.Equal (2, InputController.MaxBombNumber);
+		Assert.Equal (5, GameManager.NumberBrickLive);
+		Assert.Equal (1, GameManager.NumberEnemyLive);
 	}
 
 	[Fact]
@@ -250,6 +257,13 @@ public class GameTests
 		Assert.NotEqual (frozen, enemy.position);
 		Assert.False (menu.activeSelf);
 		Assert.True (hud.activeSelf);
+
+		// A finger that lifts off an arrow while paused no longer steers after resume.
+		Transform player = OpenLevel (true);
+		Run ("touch 0 began 160 30", "touch 1 began 1210 640", "touch 1 ended 1210 640", "touch 0 ended 160 30");
+		Run ("touch 2 began 640 360", "touch 2 ended 640 360", "wait 1");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.False (player.GetComponent<PlayerController> ().isMoving);
 	}
 
 	[Fact]
