@@ -294,17 +294,12 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		string playing;
+		public string playing;
 
 		public bool Play (string animation)
 		{
 			playing = animation;
 			return true;
-		}
-
-		public bool IsPlaying (string name)
-		{
-			return playing == name;
 		}
 	}
 
