@@ -60,17 +60,11 @@ public class BombController : MyObjectController
 		int layerMask = 768;
 		int layerMaskPlayer = 35840;
 
-		bool haveForward = false;
-		bool haveBack = false;
-		bool haveLeft = false;
-		bool haveRight = false;
-
 		float dim = 0f;
 
 		//check o phia trc
 		RaycastHit hitForward;
 		if (Physics.Raycast (centerPoint, Vector3.forward, out hitForward, 1f * level, layerMask)) {
-			haveForward = true;
 			Debug.Log ("forward: hitForward.distance " + hitForward.distance);
 			// Converts the hit distance into whole free cells before the obstacle; a hit at 2.4
 			// gives 1.9, which rounds to 2.
@@ -121,7 +115,6 @@ public class BombController : MyObjectController
 		RaycastHit hitBack;
 		// Back, left and right repeat the forward steps; only the direction differs.
 		if (Physics.Raycast (centerPoint, Vector3.back, out hitBack, 1f * level, layerMask)) {
-			haveBack = true;
 			int range = Mathf.RoundToInt (hitBack.distance - 0.5f);
 			if (hitBack.transform.gameObject.tag == "stone") {
 				range--;
@@ -156,7 +149,6 @@ public class BombController : MyObjectController
 		//check o phia ben trai
 		RaycastHit hitLeft;
 		if (Physics.Raycast (centerPoint, Vector3.left, out hitLeft, 1f * level, layerMask)) {
-			haveLeft = true;
 			int range = Mathf.RoundToInt (hitLeft.distance - 0.5f);
 			if (hitLeft.transform.gameObject.tag == "stone") {
 				range--;
@@ -191,7 +183,6 @@ public class BombController : MyObjectController
 		//check o phia ben phai
 		RaycastHit hitRight;
 		if (Physics.Raycast (centerPoint, Vector3.right, out hitRight, 1f * level, layerMask)) {
-			haveRight = true;
 			int range = Mathf.RoundToInt (hitRight.distance - 0.5f);
 			if (hitRight.transform.gameObject.tag == "stone") {
 				range--;

@@ -609,7 +609,6 @@ public class InputController : MonoBehaviour
 	/// </summary>
 	void InitRect()
 	{
-		float ratio = 1 * Screen.width / 1280f;
 		float ratioV = 1 * Screen.height / 720f;
 		
 		rectBtnUpView = new Rect(120 * ratioV, Screen.height - 260 * ratioV, 80 * ratioV, 80 * ratioV);
